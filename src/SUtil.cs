@@ -432,18 +432,5 @@ namespace HKeyUI
 				ReverseControl(subControl);
 			}
 		}
-
-		public string GetODDLabel(string sLetter)
-		{
-			String sResult="";
-			uint uiAttr;
-			ShellApi.STRRET strtResultLabel;
-			IntPtr pidlDrive;
-			ShellApi.SHParseDisplayName(sLetter, IntPtr.Zero, out pidlDrive, 0, out uiAttr);
-			IShellFolder shellFolder= ShellFunctions.GetDesktopFolder();
-			shellFolder.GetDisplayNameOf(pidlDrive, 0, out strtResultLabel);
-			ShellApi.StrRetToBSTR(ref strtResultLabel, pidlDrive, out sResult);
-			return sResult;
-		}
 	}
 }

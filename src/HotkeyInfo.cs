@@ -1,0 +1,413 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace HKeyUI
+{
+    /// <summary>
+    /// The hotkeys: the user's list as stored under Key\0..n, the fixed settings, their IDs,
+    /// their registration with Windows and what a hotkey press runs.
+    /// </summary>
+    internal class HotkeyInfo
+    {
+        private const string REG_HotKeyUtlity = @"Software\OEM\Hotkey Utility";
+        private const int VK_F1 = 0x70;
+        private static HotkeyInfo instance = null;
+        // The user's hotkeys, in the order of the rows.
+        private ArrayList arHotkeys = new ArrayList();
+
+        [DllImport("user32.dll")]
+        private static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vk);
+        [DllImport("user32.dll")]
+        private static extern bool UnregisterHotKey(IntPtr hWnd, int id);
+
+        public static HotkeyInfo GetInstance()
+        {
+            if (instance == null)
+                instance = new HotkeyInfo();
+            return instance;
+        }
+
+        #region images by DPI
+        // 0 below 120 DPI, 1 from 120, 2 from 144.
+        private int GetDPILevel()
+        {
+            int iDPI = SUtil.GetInstance().getDPI();
+            return iDPI >= 144 ? 2 : (iDPI >= 120 ? 1 : 0);
+        }
+
+        public Bitmap GetHotkeyBGImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources._144_Hotkey_bg;
+                case 1: return Properties.Resources._120_Hotkey_bg;
+                default: return Properties.Resources.Hotkey_bg;
+            }
+        }
+
+        public Bitmap GetADDImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources._144_add;
+                case 1: return Properties.Resources._120_add;
+                default: return Properties.Resources.add;
+            }
+        }
+
+        public Bitmap GetADDDisableImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources._144_add_D;
+                case 1: return Properties.Resources._120_add_D;
+                default: return Properties.Resources.add_D;
+            }
+        }
+
+        public Bitmap GetRCImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources.MediaPlayer_icon_72x72;
+                case 1: return Properties.Resources.MediaPlayer_icon_60X60;
+                default: return Properties.Resources.MediaPlayer_icon_48X48;
+            }
+        }
+
+        public Bitmap GetAPPImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources.AlririoHotkeyUtility_icon_72x72;
+                case 1: return Properties.Resources.AlririoHotkeyUtility_icon_60x60;
+                default: return Properties.Resources.AlririoHotkeyUtility_icon_48X48;
+            }
+        }
+
+        public Bitmap GetODDImage()
+        {
+            switch (GetDPILevel())
+            {
+                case 2: return Properties.Resources.ODD_icon_72x72;
+                case 1: return Properties.Resources.ODD_icon_60X60;
+                default: return Properties.Resources.ODD_icon_48X48;
+            }
+        }
+        #endregion
+
+        #region store
+        /// <summary>
+        /// Reads Key\0, Key\1, ... until the first missing index.
+        /// </summary>
+        public void LoadHotkeyConfig()
+        {
+            arHotkeys.Clear();
+            for (int i = 0; ; i++)
+            {
+                RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\Key\\" + i, false);
+                if (rk == null)
+                    break;
+                HotkeyItem hkItem = ReadItem(rk);
+                rk.Close();
+                arHotkeys.Add(hkItem);
+            }
+        }
+
+        /// <summary>
+        /// Writes the list anew, so Key\n always holds the n-th row.
+        /// </summary>
+        public void SaveHotkeyConfig()
+        {
+            try
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(REG_HotKeyUtlity + "\\Key", false);
+                for (int i = 0; i < arHotkeys.Count; i++)
+                {
+                    RegistryKey rk = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\Key\\" + i);
+                    WriteItem(rk, (HotkeyItem)arHotkeys[i]);
+                    rk.Close();
+                }
+            }
+            catch (System.Exception ex)
+            {
+                HKLogger.GetInstance().WriteLog("[HotkeyInfo.SaveHotkeyConfig]" + ex.ToString());
+            }
+        }
+
+        private HotkeyItem ReadItem(RegistryKey rk)
+        {
+            HotkeyItem hkItem = new HotkeyItem();
+            hkItem.sDes = Convert.ToString(rk.GetValue("Description", ""));
+            hkItem.sPath = Convert.ToString(rk.GetValue("Path", ""));
+            hkItem.sVKey = Convert.ToString(rk.GetValue("VKey", ""));
+            hkItem.sFKey = Convert.ToString(rk.GetValue("FKey", ""));
+            hkItem.sArgv = Convert.ToString(rk.GetValue("Argv", ""));
+            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
+            return hkItem;
+        }
+
+        private void WriteItem(RegistryKey rk, HotkeyItem hkItem)
+        {
+            rk.SetValue("Description", hkItem.sDes);
+            rk.SetValue("Path", hkItem.sPath);
+            rk.SetValue("VKey", hkItem.sVKey);
+            rk.SetValue("FKey", hkItem.sFKey);
+            rk.SetValue("HotkeyID", Convert.ToString(GetHotkeyID(hkItem.sVKey, hkItem.sFKey)));
+            rk.SetValue("Argv", hkItem.sArgv);
+        }
+
+        public ArrayList GetHotkeyArray()
+        {
+            return arHotkeys;
+        }
+
+        public int GetHotkeyEntryAmount()
+        {
+            return arHotkeys.Count;
+        }
+
+        public void AddHokteyItem(HotkeyItem hkItem)
+        {
+            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
+            arHotkeys.Add(hkItem);
+            SaveHotkeyConfig();
+        }
+
+        /// <summary>
+        /// Puts hkItem in the place of the item that holds iHotkeyID.
+        /// </summary>
+        public void UpdateItem(HotkeyItem hkItem, int iHotkeyID)
+        {
+            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
+            for (int i = 0; i < arHotkeys.Count; i++)
+            {
+                if (((HotkeyItem)arHotkeys[i]).iHotkeyID == iHotkeyID)
+                {
+                    arHotkeys[i] = hkItem;
+                    break;
+                }
+            }
+            SaveHotkeyConfig();
+        }
+
+        /// <summary>
+        /// Removes the item with the same keys.
+        /// </summary>
+        public void DeleteHotkey(HotkeyItem hkItem)
+        {
+            for (int i = 0; i < arHotkeys.Count; i++)
+            {
+                HotkeyItem hkStored = (HotkeyItem)arHotkeys[i];
+                if (hkStored.sVKey == hkItem.sVKey && hkStored.sFKey == hkItem.sFKey)
+                {
+                    arHotkeys.RemoveAt(i);
+                    break;
+                }
+            }
+            SaveHotkeyConfig();
+        }
+
+        /// <summary>
+        /// How many stored hotkeys run sPath.
+        /// </summary>
+        public int GetSameActionCount(string sPath)
+        {
+            int iCount = 0;
+            foreach (HotkeyItem hkItem in arHotkeys)
+            {
+                if (hkItem.sPath == sPath)
+                    iCount++;
+            }
+            return iCount;
+        }
+        #endregion
+
+        /// <summary>
+        /// Modifier * 100 + function-key number, with ALT 1, CTRL 2 and SHIFT 4 as Windows counts
+        /// them: CTRL+F12 is 212. Without both keys the ID is 0.
+        /// </summary>
+        public int GetHotkeyID(string sVKey, string sFKey)
+        {
+            int iModifier;
+            switch (sVKey)
+            {
+                case "ALT": iModifier = 1; break;
+                case "CTRL": iModifier = 2; break;
+                case "SHIFT": iModifier = 4; break;
+                default: return 0;
+            }
+            int iFKey;
+            if (sFKey == null || !sFKey.StartsWith("F") || !Int32.TryParse(sFKey.Substring(1), out iFKey) || iFKey < 1 || iFKey > 12)
+                return 0;
+            return iModifier * 100 + iFKey;
+        }
+
+        /// <summary>
+        /// The file's description from its version info, else its name without the extension. A
+        /// drive entry, "Label (E:)", keeps its name.
+        /// </summary>
+        public string GetAppName(string sPath)
+        {
+            if (sPath.IndexOf(":)") != -1)
+                return sPath;
+            try
+            {
+                if (File.Exists(sPath))
+                {
+                    string sDes = FileVersionInfo.GetVersionInfo(sPath).FileDescription;
+                    if (!String.IsNullOrEmpty(sDes))
+                        return sDes;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                HKLogger.GetInstance().WriteLog("[HotkeyInfo.GetAppName]" + ex.ToString());
+            }
+            return Path.GetFileNameWithoutExtension(sPath);
+        }
+
+        #region fixed hotkeys
+        public HotkeyItem GetSettingOfDefault()
+        {
+            return GetSetting("DefaultKey", "Hotkey Utility", "CTRL", "F12", Application.ExecutablePath);
+        }
+
+        public HotkeyItem GetSettingOfRotation()
+        {
+            return GetSetting("RotationKey", GlobalVar.GetInstance().GetString("Rotation"), "", "", "");
+        }
+
+        public HotkeyItem GetSettingOfFlip()
+        {
+            return GetSetting("FlipKey", GlobalVar.GetInstance().GetString("Flip"), "", "", "");
+        }
+
+        // The values of the key, each falling back to the given one where it is missing.
+        private HotkeyItem GetSetting(string sKey, string sDes, string sVKey, string sFKey, string sPath)
+        {
+            HotkeyItem hkItem = new HotkeyItem();
+            hkItem.sDes = sDes;
+            hkItem.sVKey = sVKey;
+            hkItem.sFKey = sFKey;
+            hkItem.sPath = sPath;
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\" + sKey, false);
+            if (rk != null)
+            {
+                hkItem.sDes = Convert.ToString(rk.GetValue("Description", sDes));
+                hkItem.sVKey = Convert.ToString(rk.GetValue("VKey", sVKey));
+                hkItem.sFKey = Convert.ToString(rk.GetValue("FKey", sFKey));
+                hkItem.sPath = Convert.ToString(rk.GetValue("Path", sPath));
+                hkItem.sArgv = Convert.ToString(rk.GetValue("Argv", ""));
+                rk.Close();
+            }
+            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
+            return hkItem;
+        }
+
+        /// <summary>
+        /// The remote control's media program, as RemoteKey\Path holds it.
+        /// </summary>
+        public string GetDefaultMediaSoftware()
+        {
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\RemoteKey", false);
+            if (rk == null)
+                return "";
+            string sPath = Convert.ToString(rk.GetValue("Path", ""));
+            rk.Close();
+            return sPath;
+        }
+
+        public bool ExistClearFiTV() { return File.Exists(GetClearFiTVPath()); }
+        public bool ExistClearFiMedia() { return File.Exists(GetClearFiMediaPath()); }
+        public bool ExistClearFi() { return File.Exists(GetClearFiPath()); }
+        public string GetClearFiTVPath() { return GetMachineValue("ClearFiTV"); }
+        public string GetClearFiMediaPath() { return GetMachineValue("ClearFiMedia"); }
+        public string GetClearFiPath() { return GetMachineValue("ClearFi"); }
+
+        // A value of HKLM\SOFTWARE\OEM\Hotkey Utility, read as SUtil.GetBrandName reads it.
+        private string GetMachineValue(string sName)
+        {
+            string strKEY = SUtil.GetInstance().Is64Bit() ? "SOFTWARE\\Wow6432Node\\OEM\\Hotkey Utility" : "SOFTWARE\\OEM\\Hotkey Utility";
+            RegistryKey rk = Registry.LocalMachine.OpenSubKey(strKEY, false);
+            if (rk == null)
+                return "";
+            string sValue = Convert.ToString(rk.GetValue(sName, ""));
+            rk.Close();
+            return sValue;
+        }
+        #endregion
+
+        #region Windows
+        public void HKRegisterHotkey(IntPtr hWnd, HotkeyItem hkItem)
+        {
+            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
+            if (hkItem.iHotkeyID == 0)
+                return;
+            if (!RegisterHotKey(hWnd, hkItem.iHotkeyID, hkItem.iHotkeyID / 100, VK_F1 + hkItem.iHotkeyID % 100 - 1))
+                HKLogger.GetInstance().WriteLog("[HotkeyInfo.HKRegisterHotkey] failed: " + hkItem.sVKey + "+" + hkItem.sFKey);
+        }
+
+        public void HKUnregisterHotKey(IntPtr hWnd, HotkeyItem hkItem)
+        {
+            HKUnregisterHotKey(hWnd, GetHotkeyID(hkItem.sVKey, hkItem.sFKey));
+        }
+
+        public void HKUnregisterHotKey(IntPtr hWnd, int iHotkeyID)
+        {
+            if (iHotkeyID != 0)
+                UnregisterHotKey(hWnd, iHotkeyID);
+        }
+
+        /// <summary>
+        /// A hotkey press: the default hotkey opens the settings window; another runs the program
+        /// of the stored item, or of the rotation or flip setting, with that ID. A drive entry,
+        /// "Label (E:)", opens the drive's root.
+        /// </summary>
+        public void OnHotkey(int iHotkeyID)
+        {
+            if (iHotkeyID == GetSettingOfDefault().iHotkeyID)
+            {
+                MainForm.GetInstance().ShowSettingWindow();
+                return;
+            }
+            HotkeyItem hkRun = null;
+            foreach (HotkeyItem hkItem in arHotkeys)
+            {
+                if (hkItem.iHotkeyID == iHotkeyID)
+                    hkRun = hkItem;
+            }
+            if (hkRun == null)
+            {
+                foreach (HotkeyItem hkItem in new HotkeyItem[] { GetSettingOfRotation(), GetSettingOfFlip() })
+                {
+                    if (hkItem.iHotkeyID == iHotkeyID)
+                        hkRun = hkItem;
+                }
+            }
+            if (hkRun == null)
+            {
+                HKLogger.GetInstance().WriteLog("[HotkeyInfo.OnHotkey] no hotkey " + iHotkeyID);
+                return;
+            }
+            try
+            {
+                string sPath = hkRun.sPath;
+                if (sPath.IndexOf(":)") != -1)
+                    sPath = sPath.Substring(sPath.LastIndexOf('(') + 1, 2) + "\\";
+                Process.Start(sPath, hkRun.sArgv);
+            }
+            catch (System.Exception ex)
+            {
+                HKLogger.GetInstance().WriteLog("[HotkeyInfo.OnHotkey]" + ex.ToString());
+            }
+        }
+        #endregion
+    }
+}
