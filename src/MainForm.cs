@@ -473,6 +473,9 @@ namespace HKeyUI
                 cbRC.Location = new System.Drawing.Point(-iBorder, CbDefault.Height * 2 - 4 * iBorder);
             else
                 cbRC.Location = new System.Drawing.Point(-iBorder, CbDefault.Height - 2 * iBorder);
+            cbRC.SetRC();
+            cbRC.SetFileDescription(hkItem.sDes);
+            pnelDefault.Controls.Add(cbRC);
             ChangepnHKSize();		 
         }
 
@@ -1263,7 +1266,7 @@ namespace HKeyUI
         {
             button1.Focus(); //Remove the outline border of the button "Add" to avoid confusion on UI since it is not selectable
 
-            if (iEntrySelIndex == -1)//nothing selected
+            if (iEntrySelIndex == -1 || iEntrySelIndex > 51)//nothing selected, or a row outside this order
             {
                 return;
             }
@@ -1316,7 +1319,9 @@ namespace HKeyUI
                 }
 
                 CbEntry[] cbItems = (CbEntry[])arItems.ToArray(typeof(CbEntry));
-                if (iEntrySelIndex >= cbItems.Length)
+                // Past the last user row nothing follows; from the default (50) or remote-control
+                // (51) row the remote-control row or the first user row does, where it exists.
+                if (iEntrySelIndex >= cbItems.Length && !(iEntrySelIndex == 50 && (bShowRC || cbItems.Length > 0) || iEntrySelIndex == 51 && cbItems.Length > 0))
                 {
                     return;
                 }
@@ -1362,6 +1367,25 @@ namespace HKeyUI
         protected override bool ProcessKeyPreview(ref Message m)
         {
             return base.ProcessKeyPreview(ref m);
+        }
+
+        /// <summary>
+        /// Up and Down move the selection. They are taken here, before the focused button
+        /// handles them as dialog keys, since their key-down never reaches ProcessKeyPreview.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.Up)
+            {
+                SelectPreviousEntry();
+                return true;
+            }
+            if (keyData == Keys.Down)
+            {
+                SelectNextEntry();
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
         #endregion
         public bool GetFileDialogOpen()
