@@ -132,6 +132,9 @@ namespace HKeyUI
                 MessageBox.Show(sMessage, "Hotkey Utility", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            // A typed path gets its name as SetFilePath gives it.
+            if (tbDescription.Text == "")
+                tbDescription.Text = HotkeyInfo.GetInstance().GetAppName(GetFilePath());
             bValid = true;
             Close();
         }

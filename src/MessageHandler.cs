@@ -38,7 +38,11 @@ namespace HKeyUI
                 OpenFileDialog dlgOpen = new OpenFileDialog();
                 mainForm.SetFileDialogOpen(true);
                 if (dlgOpen.ShowDialog() == DialogResult.OK)
-                    Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\RemoteKey").SetValue("Path", dlgOpen.FileName);
+                {
+                    RegistryKey rkCU = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\RemoteKey");
+                    rkCU.SetValue("Path", dlgOpen.FileName);
+                    rkCU.Close();
+                }
                 mainForm.SetFileDialogOpen(false);
                 return;
             }

@@ -289,6 +289,8 @@ namespace HKeyUI.Tests
             CbEntry row = new CbEntry();
             Assert.Equal(90, row.Height);
             Assert.Equal(18, (int)row.lbFD.Font.Size);
+            form.MyScaled(true);
+            Assert.Equal(18, (int)UI.Get<LastEntry>(form, "lEntry").lbDrop.Font.Size);
             SUtil.GetInstance().SetDpi(120);
             Assert.Equal(60, HotkeyInfo.GetInstance().GetODDImage().Width);
             SUtil.GetInstance().SetDpi(96);
