@@ -34,72 +34,20 @@ namespace HKeyUI
         }
 
         #region images by DPI
-        // 0 below 120 DPI, 1 from 120, 2 from 144.
-        private int GetDPILevel()
+        // The plain image below 120 DPI, the _120_ one from 120, the _144_ one from 144.
+        private Bitmap GetImageByDPI(string s96, string s120, string s144)
         {
             int iDPI = SUtil.GetInstance().getDPI();
-            return iDPI >= 144 ? 2 : (iDPI >= 120 ? 1 : 0);
+            string sName = iDPI >= 144 ? s144 : (iDPI >= 120 ? s120 : s96);
+            return (Bitmap)Properties.Resources.ResourceManager.GetObject(sName, Properties.Resources.Culture);
         }
 
-        public Bitmap GetHotkeyBGImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources._144_Hotkey_bg;
-                case 1: return Properties.Resources._120_Hotkey_bg;
-                default: return Properties.Resources.Hotkey_bg;
-            }
-        }
-
-        public Bitmap GetADDImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources._144_add;
-                case 1: return Properties.Resources._120_add;
-                default: return Properties.Resources.add;
-            }
-        }
-
-        public Bitmap GetADDDisableImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources._144_add_D;
-                case 1: return Properties.Resources._120_add_D;
-                default: return Properties.Resources.add_D;
-            }
-        }
-
-        public Bitmap GetRCImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources.MediaPlayer_icon_72x72;
-                case 1: return Properties.Resources.MediaPlayer_icon_60X60;
-                default: return Properties.Resources.MediaPlayer_icon_48X48;
-            }
-        }
-
-        public Bitmap GetAPPImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources.AlririoHotkeyUtility_icon_72x72;
-                case 1: return Properties.Resources.AlririoHotkeyUtility_icon_60x60;
-                default: return Properties.Resources.AlririoHotkeyUtility_icon_48X48;
-            }
-        }
-
-        public Bitmap GetODDImage()
-        {
-            switch (GetDPILevel())
-            {
-                case 2: return Properties.Resources.ODD_icon_72x72;
-                case 1: return Properties.Resources.ODD_icon_60X60;
-                default: return Properties.Resources.ODD_icon_48X48;
-            }
-        }
+        public Bitmap GetHotkeyBGImage() { return GetImageByDPI("Hotkey_bg", "_120_Hotkey_bg", "_144_Hotkey_bg"); }
+        public Bitmap GetADDImage() { return GetImageByDPI("add", "_120_add", "_144_add"); }
+        public Bitmap GetADDDisableImage() { return GetImageByDPI("add_D", "_120_add_D", "_144_add_D"); }
+        public Bitmap GetRCImage() { return GetImageByDPI("MediaPlayer_icon_48X48", "MediaPlayer_icon_60X60", "MediaPlayer_icon_72x72"); }
+        public Bitmap GetAPPImage() { return GetImageByDPI("AlririoHotkeyUtility_icon_48X48", "AlririoHotkeyUtility_icon_60x60", "AlririoHotkeyUtility_icon_72x72"); }
+        public Bitmap GetODDImage() { return GetImageByDPI("ODD_icon_48X48", "ODD_icon_60X60", "ODD_icon_72x72"); }
         #endregion
 
         #region store
@@ -377,18 +325,16 @@ namespace HKeyUI
                 MainForm.GetInstance().ShowSettingWindow();
                 return;
             }
+            ArrayList arCandidates = new ArrayList(arHotkeys);
+            arCandidates.Add(GetSettingOfRotation());
+            arCandidates.Add(GetSettingOfFlip());
             HotkeyItem hkRun = null;
-            foreach (HotkeyItem hkItem in arHotkeys)
+            foreach (HotkeyItem hkItem in arCandidates)
             {
                 if (hkItem.iHotkeyID == iHotkeyID)
-                    hkRun = hkItem;
-            }
-            if (hkRun == null)
-            {
-                foreach (HotkeyItem hkItem in new HotkeyItem[] { GetSettingOfRotation(), GetSettingOfFlip() })
                 {
-                    if (hkItem.iHotkeyID == iHotkeyID)
-                        hkRun = hkItem;
+                    hkRun = hkItem;
+                    break;
                 }
             }
             if (hkRun == null)
