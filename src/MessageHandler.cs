@@ -127,6 +127,7 @@ namespace HKeyUI
                         hkNew.sDes = sODD;
                         HotkeyInfo.GetInstance().UpdateItem(hkNew, hkItem.iHotkeyID);
                         MainForm.GetInstance().SilentUpdateEntryODD(hkNew);
+                        break;
                     }
                 }
             }
