@@ -62,7 +62,7 @@ namespace HKeyUI
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\Key\\" + i, false);
                 if (rk == null)
                     break;
-                HotkeyItem hkItem = ReadItem(rk);
+                HotkeyItem hkItem = ReadItem(rk, new HotkeyItem());
                 rk.Close();
                 arHotkeys.Add(hkItem);
             }
@@ -89,14 +89,15 @@ namespace HKeyUI
             }
         }
 
-        private HotkeyItem ReadItem(RegistryKey rk)
+        // The item a key holds, each missing value taken from hkDefault.
+        private HotkeyItem ReadItem(RegistryKey rk, HotkeyItem hkDefault)
         {
             HotkeyItem hkItem = new HotkeyItem();
-            hkItem.sDes = Convert.ToString(rk.GetValue("Description", ""));
-            hkItem.sPath = Convert.ToString(rk.GetValue("Path", ""));
-            hkItem.sVKey = Convert.ToString(rk.GetValue("VKey", ""));
-            hkItem.sFKey = Convert.ToString(rk.GetValue("FKey", ""));
-            hkItem.sArgv = Convert.ToString(rk.GetValue("Argv", ""));
+            hkItem.sDes = Convert.ToString(rk.GetValue("Description", hkDefault.sDes));
+            hkItem.sPath = Convert.ToString(rk.GetValue("Path", hkDefault.sPath));
+            hkItem.sVKey = Convert.ToString(rk.GetValue("VKey", hkDefault.sVKey));
+            hkItem.sFKey = Convert.ToString(rk.GetValue("FKey", hkDefault.sFKey));
+            hkItem.sArgv = Convert.ToString(rk.GetValue("Argv", hkDefault.sArgv));
             hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
             return hkItem;
         }
@@ -245,17 +246,13 @@ namespace HKeyUI
             hkItem.sVKey = sVKey;
             hkItem.sFKey = sFKey;
             hkItem.sPath = sPath;
+            hkItem.iHotkeyID = GetHotkeyID(sVKey, sFKey);
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\" + sKey, false);
             if (rk != null)
             {
-                hkItem.sDes = Convert.ToString(rk.GetValue("Description", sDes));
-                hkItem.sVKey = Convert.ToString(rk.GetValue("VKey", sVKey));
-                hkItem.sFKey = Convert.ToString(rk.GetValue("FKey", sFKey));
-                hkItem.sPath = Convert.ToString(rk.GetValue("Path", sPath));
-                hkItem.sArgv = Convert.ToString(rk.GetValue("Argv", ""));
+                hkItem = ReadItem(rk, hkItem);
                 rk.Close();
             }
-            hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
             return hkItem;
         }
 
