@@ -75,6 +75,8 @@ namespace HKeyUI.Tests
             Assert.Equal(new[] { "Choose a program or file for the hotkey.", "This key combination is already in use. Choose another one." }, messages);
             Assert.False(dlg.IsValid());
             Assert.Single(UI.Rows(form));
+            // Mono's finalizer of a dialog with an owner lays out the owner's freed fonts.
+            dlg.Dispose();
         }
 
         [Fact]
