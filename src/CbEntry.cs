@@ -100,12 +100,12 @@ namespace HKeyUI
         }
 
         /// <summary>
-        /// Selection is read from btnModify's visibility, so anything that shows or hides btnModify
-        /// changes what this returns.
+        /// Selection is read from the highlight colour that SetSelected sets and SetUnSelected
+        /// clears, since btnModify stays hidden on a selected Revo, Rotation or Flip row.
         /// </summary>
         public bool isSelected()
         {
-            return btnModify.Visible;
+            return this.BackColor == GlobalVar.GetInstance().THIN_BLUE;
         }
 
         public void SetDefault()
@@ -466,7 +466,7 @@ namespace HKeyUI
             lbVkey.Image = btmBg;
             lbFkey.Image = btmBg;
 
-            pbAdd.Image = HotkeyInfo.GetInstance().GetADDImage();
+            pbAdd.Image = bValid ? HotkeyInfo.GetInstance().GetADDImage() : HotkeyInfo.GetInstance().GetADDDisableImage();
 
             // Checked last so the fixed 15 px font overrides the one set above.
             if (lbHotkey.Text.Length > 14 && SUtil.GetInstance().getDPI()>= 144)
