@@ -20,6 +20,11 @@ namespace HKeyUI
 				{
 					components.Dispose();
 				}
+				foreach (Image image in images)
+				{
+					if (image != null)
+						image.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}

@@ -26,13 +26,15 @@ namespace HKeyUI
         {
             try
             {
-                RegistryKey rkeyBase = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity, false);
-                // If the key or value is missing, or the value is not an integer, logging stays
-                // off and strLogFileName is never assigned.
-                if (rkeyBase != null && rkeyBase.GetValue("DBGLEVEL") != null)
+                using (RegistryKey rkeyBase = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity, false))
                 {
-                    Int32 iLogStatus = Convert.ToInt32(rkeyBase.GetValue("DBGLEVEL"));
-                    LogKeyValue = (iLogStatus > 0);
+                    // If the key or value is missing, or the value is not an integer, logging stays
+                    // off and strLogFileName is never assigned.
+                    if (rkeyBase != null && rkeyBase.GetValue("DBGLEVEL") != null)
+                    {
+                        Int32 iLogStatus = Convert.ToInt32(rkeyBase.GetValue("DBGLEVEL"));
+                        LogKeyValue = (iLogStatus > 0);
+                    }
                 }
                 if (LogKeyValue)
                 {
@@ -62,11 +64,12 @@ namespace HKeyUI
                 DateTime dt = DateTime.Now;
                 // The file is opened and closed on every call, so each line is on disk before this
                 // returns.
-                StreamWriter swLogFile = File.AppendText(strLogFileName);
-                    
-                swLogFile.WriteLine(dt.ToString() + " " + strLog);
-                swLogFile.Flush();
-                swLogFile.Close();
+                using (StreamWriter swLogFile = File.AppendText(strLogFileName))
+                {
+                    swLogFile.WriteLine(dt.ToString() + " " + strLog);
+                    swLogFile.Flush();
+                    swLogFile.Close();
+                }
             }   
             catch (Exception ex) 
             {

@@ -90,8 +90,8 @@ namespace HKeyUI
                         // Only the string "1" enables camera support, and a missing key or value
                         // leaves it off.
                         this.bShowCamera = oTokenCSValue.ToString() == "1";
-                        rkLoader.Close();
                     }
+                    rkLoader.Close();
                 }
             }
             catch (System.Exception ex)
@@ -117,8 +117,8 @@ namespace HKeyUI
                         this.ShowSettingWindow();
                         rkCU.DeleteValue("Show");
                     }
-                    rkCU.Close();
                 }
+                rkCU.Close();
             }
             catch (System.Exception ex)
             {
@@ -136,6 +136,7 @@ namespace HKeyUI
         {
             Graphics g = this.CreateGraphics();
             SUtil.GetInstance().SetDpi((int)g.DpiX);
+            g.Dispose();
             SUtil.GetInstance().DPIAwareChecking(iScreenX, iScreenY);
             iBorder = 1;
             // OpenSubKey("") opens the HKEY_CURRENT_USER root for writing. CreateSubKey opens a

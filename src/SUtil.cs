@@ -168,8 +168,8 @@ namespace HKeyUI
 				// collected, possibly empty.
 				string queryStr = "SELECT * FROM Win32_CDROMDrive";
 				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2);
-				ManagementObjectCollection moCol = searcher.Get();
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
 					if (mo["Id"] != null)
@@ -202,9 +202,8 @@ namespace HKeyUI
 			{
 				string queryStr = "Select DeviceID,Name,Label From Win32_Volume ";
 				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2);
-				ManagementObjectCollection moCol = searcher.Get();
-
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
 					// First match wins; returns "" when nothing matches, the label is null or the
@@ -234,8 +233,8 @@ namespace HKeyUI
 				string sLetter = "O:\\";
 				string queryStr = "Select * From Win32_Volume ";
 				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2);
-				ManagementObjectCollection moCol = searcher.Get();
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
 					if (mo["Label"] != null && mo["Name"] != null)
