@@ -61,7 +61,7 @@ namespace HKeyUI
             this.lbHotkey.Size = new System.Drawing.Size(85, 32);
             this.lbHotkey.TabIndex = 2;
             this.lbHotkey.Text = "Hot key :";
-            this.lbHotkey.Click += new System.EventHandler(this.lbHokey_Click);
+            this.lbHotkey.Click += new System.EventHandler(this.lbHotkey_Click);
             // 
             // btnModify
             // 

@@ -402,7 +402,7 @@ namespace HKeyUI
             SetSelected();
         }
 
-        private void lbHokey_Click(object sender, EventArgs e)
+        private void lbHotkey_Click(object sender, EventArgs e)
         {
             SetSelected();
         }

@@ -6,7 +6,7 @@ namespace HKeyUI
 {
     internal class HKLogger
     {
-        private const string REG_HotKeyUtlity    = @"Software\OEM\Hotkey Utility";
+        private const string REG_HotKeyUtility    = @"Software\OEM\Hotkey Utility";
         private static  HKLogger instance = null;
         public  string strLogFileName;
         private bool        LogKeyValue;          
@@ -26,7 +26,7 @@ namespace HKeyUI
         {
             try
             {
-                using (RegistryKey rkeyBase = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity, false))
+                using (RegistryKey rkeyBase = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtility, false))
                 {
                     // If the key or value is missing, or the value is not an integer, logging stays
                     // off and strLogFileName is never assigned.

@@ -15,7 +15,7 @@ namespace HKeyUI
     /// </summary>
     internal class HotkeyInfo
     {
-        private const string REG_HotKeyUtlity = @"Software\OEM\Hotkey Utility";
+        private const string REG_HotKeyUtility = @"Software\OEM\Hotkey Utility";
         private const int VK_F1 = 0x70;
         private static HotkeyInfo instance = null;
         // The user's hotkeys, in the order of the rows.
@@ -59,7 +59,7 @@ namespace HKeyUI
             arHotkeys.Clear();
             for (int i = 0; ; i++)
             {
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\Key\\" + i, false);
+                RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtility + "\\Key\\" + i, false);
                 if (rk == null)
                     break;
                 HotkeyItem hkItem = ReadItem(rk, new HotkeyItem());
@@ -75,10 +75,10 @@ namespace HKeyUI
         {
             try
             {
-                Registry.CurrentUser.DeleteSubKeyTree(REG_HotKeyUtlity + "\\Key", false);
+                Registry.CurrentUser.DeleteSubKeyTree(REG_HotKeyUtility + "\\Key", false);
                 for (int i = 0; i < arHotkeys.Count; i++)
                 {
-                    RegistryKey rk = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\Key\\" + i);
+                    RegistryKey rk = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtility + "\\Key\\" + i);
                     WriteItem(rk, (HotkeyItem)arHotkeys[i]);
                     rk.Close();
                 }
@@ -122,7 +122,7 @@ namespace HKeyUI
             return arHotkeys.Count;
         }
 
-        public void AddHokteyItem(HotkeyItem hkItem)
+        public void AddHotkeyItem(HotkeyItem hkItem)
         {
             hkItem.iHotkeyID = GetHotkeyID(hkItem.sVKey, hkItem.sFKey);
             arHotkeys.Add(hkItem);
@@ -247,7 +247,7 @@ namespace HKeyUI
             hkItem.sFKey = sFKey;
             hkItem.sPath = sPath;
             hkItem.iHotkeyID = GetHotkeyID(sVKey, sFKey);
-            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\" + sKey, false);
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtility + "\\" + sKey, false);
             if (rk != null)
             {
                 hkItem = ReadItem(rk, hkItem);
@@ -261,7 +261,7 @@ namespace HKeyUI
         /// </summary>
         public string GetDefaultMediaSoftware()
         {
-            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtlity + "\\RemoteKey", false);
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_HotKeyUtility + "\\RemoteKey", false);
             if (rk == null)
                 return "";
             string sPath = Convert.ToString(rk.GetValue("Path", ""));

@@ -122,7 +122,7 @@ namespace HKeyUI
             }
             catch (System.Exception ex)
             {
-                HKLogger.GetInstance().WriteLog("[MainForm.construstor()]" + ex.ToString());
+                HKLogger.GetInstance().WriteLog("[MainForm.constructor()]" + ex.ToString());
             }
 
         }
@@ -601,7 +601,7 @@ namespace HKeyUI
             //key related data for hotkey utility to login.
             hkInfo.HKRegisterHotkey(this.Handle, hkItem);
             //to save the hotkey into registry
-            HotkeyInfo.GetInstance().AddHokteyItem(hkItem);
+            HotkeyInfo.GetInstance().AddHotkeyItem(hkItem);
             //last line 
             arItems.Add(cbEntry);
             pnelEntries.Controls.Add(cbEntry);
@@ -783,11 +783,11 @@ namespace HKeyUI
             if (iChangeCount == 1)
             {
                 //warn duplicated file/AP
-                string AcutalPath = AddDialog.GetFilePath();   //The new path
-                if (AcutalPath != cbEntry.GetFilePath()) //if the new path is not the same as the old path
+                string ActualPath = AddDialog.GetFilePath();   //The new path
+                if (ActualPath != cbEntry.GetFilePath()) //if the new path is not the same as the old path
                 {
                     String sWarning = GlobalVar.GetInstance().GetString("DuplicatedHotkey");
-                    string AppName = HotkeyInfo.GetInstance().GetAppName(AcutalPath);
+                    string AppName = HotkeyInfo.GetInstance().GetAppName(ActualPath);
                     sWarning = sWarning.Replace("<APPNAME>", AppName);
                     MessageBox.Show(sWarning, "Hotkey Utility", MessageBoxButtons.OK, MessageBoxIcon.Warning);//prompt the message for alert
                 }
@@ -900,7 +900,7 @@ namespace HKeyUI
             }
             else if (iType == 3) // rotation
             {
-                #region RotationtHotkey
+                #region RotationHotkey
                 HotkeyItem itmRotation = hkInfo.GetSettingOfRotation();
                 MessageHandler.getInstance().HotkeySpecialModify(iType);
                 HotkeyItem newItmRotation = hkInfo.GetSettingOfRotation();

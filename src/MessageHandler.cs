@@ -10,7 +10,7 @@ namespace HKeyUI
     /// </summary>
     internal class MessageHandler
     {
-        private const string REG_HotKeyUtlity = @"Software\OEM\Hotkey Utility";
+        private const string REG_HotKeyUtility = @"Software\OEM\Hotkey Utility";
         private static MessageHandler instance = null;
 
         public MessageHandler()
@@ -39,7 +39,7 @@ namespace HKeyUI
                 mainForm.SetFileDialogOpen(true);
                 if (dlgOpen.ShowDialog() == DialogResult.OK)
                 {
-                    RegistryKey rkCU = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\RemoteKey");
+                    RegistryKey rkCU = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtility + "\\RemoteKey");
                     rkCU.SetValue("Path", dlgOpen.FileName);
                     rkCU.Close();
                 }
@@ -80,7 +80,7 @@ namespace HKeyUI
             {
                 try
                 {
-                    RegistryKey rkCU = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtlity + "\\" + sKey);
+                    RegistryKey rkCU = Registry.CurrentUser.CreateSubKey(REG_HotKeyUtility + "\\" + sKey);
                     rkCU.SetValue("VKey", AddDialog.GetVKey());
                     rkCU.SetValue("FKey", AddDialog.GetFKey());
                     rkCU.SetValue("HotkeyID", Convert.ToString(hkInfo.GetHotkeyID(AddDialog.GetVKey(), AddDialog.GetFKey())));

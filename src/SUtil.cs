@@ -105,7 +105,7 @@ namespace HKeyUI
 			{
 				sTemp = sTemp.Remove(0, 6);
 			}
-			HKLogger.GetInstance().WriteLog("[Path.GetDirectoryNam] " + sTemp);
+			HKLogger.GetInstance().WriteLog("[Path.GetDirectoryName] " + sTemp);
 			// Outside a Program Files folder the path is rebuilt as the default install folder,
 			// e.g. "<ProgramFiles(x86)>\<brand>\Hotkey Utility".
 			if (sTemp == "" || !sTemp.Contains("Program Files"))

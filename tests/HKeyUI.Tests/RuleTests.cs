@@ -30,9 +30,9 @@ namespace HKeyUI.Tests
         public void StoreUpdatesByIdDeletesByKeysAndCountsSameProgram()
         {
             HotkeyInfo hkInfo = HotkeyInfo.GetInstance();
-            hkInfo.AddHokteyItem(new HotkeyItem { sDes = "x", sPath = "/x", sVKey = "CTRL", sFKey = "F1" });
-            hkInfo.AddHokteyItem(new HotkeyItem { sDes = "y", sPath = "/y", sVKey = "CTRL", sFKey = "F2" });
-            hkInfo.AddHokteyItem(new HotkeyItem { sDes = "x", sPath = "/x", sVKey = "CTRL", sFKey = "F3", sArgv = "-a" });
+            hkInfo.AddHotkeyItem(new HotkeyItem { sDes = "x", sPath = "/x", sVKey = "CTRL", sFKey = "F1" });
+            hkInfo.AddHotkeyItem(new HotkeyItem { sDes = "y", sPath = "/y", sVKey = "CTRL", sFKey = "F2" });
+            hkInfo.AddHotkeyItem(new HotkeyItem { sDes = "x", sPath = "/x", sVKey = "CTRL", sFKey = "F3", sArgv = "-a" });
             Assert.Equal(2, hkInfo.GetSameActionCount("/x"));
             hkInfo.UpdateItem(new HotkeyItem { sDes = "z", sPath = "/z", sVKey = "ALT", sFKey = "F9" }, 202);
             Assert.Equal("/z", UI.Value(@"Key\1", "Path"));
