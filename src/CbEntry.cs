@@ -440,22 +440,22 @@ namespace HKeyUI
         /// </summary>
         public void ReScaled(bool bScaled)
         {
-            int ilargeruntil4kScaleSize = 12;
+            int iFontSize = 12;
 
             if (bScaled == true)
             {
-                ilargeruntil4kScaleSize = SUtil.GetInstance().TransDPI(ilargeruntil4kScaleSize);
+                iFontSize = SUtil.GetInstance().TransDPI(iFontSize);
 
 
             }
 
             
-            this.lbFD.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.btnModify.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.btnDelete.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbVkey.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbFkey.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbFD.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.btnModify.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.btnDelete.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbVkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbFkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
 
             // Sized from the background image's own dimensions, whereas the constructor sizes it
             // to lbFkey.

@@ -9,7 +9,7 @@ namespace HKeyUI
         private const string REG_HotKeyUtility    = @"Software\OEM\Hotkey Utility";
         private static  HKLogger instance = null;
         public  string strLogFileName;
-        private bool        LogKeyValue;          
+        private bool        bLogEnabled;          
         public bool         bShowLog = true;
         /// <summary>
         /// The instance is built on first call, so DBGLEVEL is read only once and a later registry
@@ -33,10 +33,10 @@ namespace HKeyUI
                     if (rkeyBase != null && rkeyBase.GetValue("DBGLEVEL") != null)
                     {
                         Int32 iLogStatus = Convert.ToInt32(rkeyBase.GetValue("DBGLEVEL"));
-                        LogKeyValue = (iLogStatus > 0);
+                        bLogEnabled = (iLogStatus > 0);
                     }
                 }
-                if (LogKeyValue)
+                if (bLogEnabled)
                 {
                     strLogFileName = "";
                     String LogPath = Environment.GetEnvironmentVariable("PROGRAMDATA") + @"\OEM\Hotkey Utility\Log\";
@@ -58,7 +58,7 @@ namespace HKeyUI
         {
             try
             {
-                if (!LogKeyValue)
+                if (!bLogEnabled)
                     return;
 
                 DateTime dt = DateTime.Now;

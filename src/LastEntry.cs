@@ -38,10 +38,10 @@ namespace HKeyUI
         /// </summary>
         public void ReScaled(bool bScaled)
         {
-            int ilargeruntil4kScaleSize = 12;
+            int iFontSize = 12;
             if (bScaled == true)
-                ilargeruntil4kScaleSize = SUtil.GetInstance().TransDPI(ilargeruntil4kScaleSize);
-            this.lbDrop.Font = new System.Drawing.Font("Segoe UI", ilargeruntil4kScaleSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                iFontSize = SUtil.GetInstance().TransDPI(iFontSize);
+            this.lbDrop.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
         }
 
         private void LastEntry_DragEnter(object sender, DragEventArgs e)

@@ -201,20 +201,19 @@ namespace HKeyUI
             arODDs = new System.Collections.ArrayList();
             bFileDialogOpen = false;
             bShowRC = false;
-            // This local CbEntry only supplies a row width and height, and this.cbRC from
-            // AddDefault is not replaced. With the camera the fixed area holds three rows
-            // (default, rotation, flip), otherwise one.
-            CbEntry cbRC = new CbEntry();
+            // This CbEntry only supplies a row width and height. With the camera the fixed area
+            // holds three rows (default, rotation, flip), otherwise one.
+            CbEntry cbRow = new CbEntry();
             this.pnelDefault.Location = SUtil.GetInstance().GetDPIPoint(0, 0);
             if (bShowCamera)
             {
-                this.pnelDefault.Size = new System.Drawing.Size(cbRC.Width, cbRC.Height * 3);
-                this.pnelEntries.Location = new System.Drawing.Point(0, cbRC.Height * 3);
+                this.pnelDefault.Size = new System.Drawing.Size(cbRow.Width, cbRow.Height * 3);
+                this.pnelEntries.Location = new System.Drawing.Point(0, cbRow.Height * 3);
             }
             else
             {
-                this.pnelDefault.Size = new System.Drawing.Size(cbRC.Width, cbRC.Height);
-                this.pnelEntries.Location = new System.Drawing.Point(0, cbRC.Height);
+                this.pnelDefault.Size = new System.Drawing.Size(cbRow.Width, cbRow.Height);
+                this.pnelEntries.Location = new System.Drawing.Point(0, cbRow.Height);
             }
             UpdateCombination();
 
@@ -459,14 +458,14 @@ namespace HKeyUI
 
             //add event for remote control entry
             hkItem = new HotkeyItem();
-            // cbRC must be assigned before WriteRemoteKeyRegistry, which writes the path into
+            // cbRC must be assigned before SetRemoteControlPath, which writes the path into
             // this.cbRC.
             cbRC = new CbEntry();
             hkItem.sDes = GlobalVar.GetInstance().GetString("RemoteEntry");
             hkItem.sFKey = "";
             hkItem.sVKey = "";
             hkItem.sPath = "";
-            hkItem.sPath = WriteRemoteKeyRegistry();
+            hkItem.sPath = SetRemoteControlPath();
              
             // The remote control row goes below the clear.fi row when that is shown, otherwise
             // directly below the default row.
@@ -484,9 +483,9 @@ namespace HKeyUI
         /// Gets the default media software path and assigns it to the remote control entry.
         /// </summary>
         /// <returns></returns>
-        private string WriteRemoteKeyRegistry()
+        private string SetRemoteControlPath()
         {
-            HKLogger.GetInstance().WriteLog("WriteRemoteKeyRegistry");
+            HKLogger.GetInstance().WriteLog("SetRemoteControlPath");
             string mediaInfoPath = HotkeyInfo.GetInstance().GetDefaultMediaSoftware();
             this.cbRC.SetFilePath(mediaInfoPath);
             return mediaInfoPath;
@@ -539,9 +538,9 @@ namespace HKeyUI
             bool bInArray = false;
             // The comparison ignores case, and an empty list gives false. Every element must be a
             // string, since foreach casts each one.
-            foreach (string OddLetter in arODDs)
+            foreach (string sODD in arODDs)
             {
-                if (sCheck.Equals(OddLetter, StringComparison.OrdinalIgnoreCase))
+                if (sCheck.Equals(sODD, StringComparison.OrdinalIgnoreCase))
                 {
                     bInArray = true;
                     break;
@@ -798,18 +797,18 @@ namespace HKeyUI
             int hkId = hkInfo.GetHotkeyID(oldItem.sVKey, oldItem.sFKey);
             if (AddDialog.IsValid())
             {
-                HotkeyItem am = new HotkeyItem();
-                am.sFKey = AddDialog.GetFKey();
-                am.sVKey = AddDialog.GetVKey();
-                am.sDes = AddDialog.GetFileDescription();
-                am.sPath = AddDialog.GetFilePath();
+                HotkeyItem newItem = new HotkeyItem();
+                newItem.sFKey = AddDialog.GetFKey();
+                newItem.sVKey = AddDialog.GetVKey();
+                newItem.sDes = AddDialog.GetFileDescription();
+                newItem.sPath = AddDialog.GetFilePath();
                 bool bIsReregister = false;
                 // Registration is redone only if a field changed, so confirming without changes
                 // leaves Windows and the store untouched.
-                if (oldItem.sVKey != am.sVKey ||
-                    oldItem.sFKey != am.sFKey ||
-                    oldItem.sDes != am.sDes ||
-                    oldItem.sPath != am.sPath
+                if (oldItem.sVKey != newItem.sVKey ||
+                    oldItem.sFKey != newItem.sFKey ||
+                    oldItem.sDes != newItem.sDes ||
+                    oldItem.sPath != newItem.sPath
                     )
                     bIsReregister = true;
                 if(bIsReregister)
@@ -826,8 +825,8 @@ namespace HKeyUI
                     // every iIndex as they were.
                     arItems.RemoveAt(iIndex);
                     arItems.Insert(iIndex, cbEntry);
-                    hkInfo.HKRegisterHotkey(this.Handle, am);
-                    HotkeyInfo.GetInstance().UpdateItem(am, hkId);
+                    hkInfo.HKRegisterHotkey(this.Handle, newItem);
+                    HotkeyInfo.GetInstance().UpdateItem(newItem, hkId);
                 }
             }
         }
@@ -1224,20 +1223,20 @@ namespace HKeyUI
                 if (this.TopMost)
                     TopMost = false;
                 ScanEntries();
-                bool bTransfM;
-                bool bTransfT;
+                bool bTransferOld;
+                bool bTransferNew;
                 if (iScreenX != SystemInformation.VirtualScreen.Width || iScreenY != SystemInformation.VirtualScreen.Height)
                 {
                     // bDPITransfer is read before DPIAwareChecking runs so the old and new results
                     // can be compared. A screen size change that keeps the same result does not
                     // rescale.
-                    bTransfM = SUtil.GetInstance().bDPITransfer;
+                    bTransferOld = SUtil.GetInstance().bDPITransfer;
                     iScreenX = SystemInformation.VirtualScreen.Width;//screen width
                     iScreenY = SystemInformation.VirtualScreen.Height;//screen height 
-                    bTransfT = SUtil.GetInstance().DPIAwareChecking(iScreenX, iScreenY);
-                    if (bTransfM != bTransfT)
+                    bTransferNew = SUtil.GetInstance().DPIAwareChecking(iScreenX, iScreenY);
+                    if (bTransferOld != bTransferNew)
                     {
-                        MyScaled(bTransfT);
+                        MyScaled(bTransferNew);
                     }
 
                 }

@@ -167,8 +167,8 @@ namespace HKeyUI
 				// Drives without an Id are logged and skipped; a WMI failure returns whatever was
 				// collected, possibly empty.
 				string queryStr = "SELECT * FROM Win32_CDROMDrive";
-				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				WqlObjectQuery query = new WqlObjectQuery(queryStr);
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
 				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
@@ -201,8 +201,8 @@ namespace HKeyUI
 			try
 			{
 				string queryStr = "Select DeviceID,Name,Label From Win32_Volume ";
-				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				WqlObjectQuery query = new WqlObjectQuery(queryStr);
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
 				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
@@ -232,8 +232,8 @@ namespace HKeyUI
 			{
 				string sLetter = "O:\\";
 				string queryStr = "Select * From Win32_Volume ";
-				WqlObjectQuery wq2 = new WqlObjectQuery(queryStr);
-				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wq2))
+				WqlObjectQuery query = new WqlObjectQuery(queryStr);
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
 				using (ManagementObjectCollection moCol = searcher.Get())
 				foreach (System.Management.ManagementObject mo in moCol)
 				{
