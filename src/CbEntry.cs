@@ -69,16 +69,16 @@ namespace HKeyUI
                 this.btnDelete.Size = SUtil.GetInstance().GetDPISize(this.btnDelete.Size.Width , this.btnDelete.Size.Height);
                 this.btnDelete.Location = SUtil.GetInstance().GetDPIPoint(this.btnDelete.Location.X, this.btnDelete.Location.Y);
 
-                this.lbFD.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-                this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-                this.btnModify.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-                this.btnDelete.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                this.lbFD.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, 0);
+                this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+                this.btnModify.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+                this.btnDelete.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
 
-                this.lbVkey.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                this.lbVkey.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
                 this.lbVkey.Size = SUtil.GetInstance().GetDPISize(this.lbVkey.Size.Width , this.lbVkey.Size.Height );
                 this.lbVkey.Location = SUtil.GetInstance().GetDPIPoint(this.lbVkey.Location.X, this.lbVkey.Location.Y);
 
-                this.lbFkey.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                this.lbFkey.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
                 this.lbFkey.Size = SUtil.GetInstance().GetDPISize(this.lbFkey.Size.Width , this.lbFkey.Size.Height );
                 this.lbFkey.Location = SUtil.GetInstance().GetDPIPoint(this.lbFkey.Location.X, this.lbFkey.Location.Y);
             }
@@ -96,7 +96,7 @@ namespace HKeyUI
             // A caption longer than 14 characters at 144 DPI or more gets a fixed 15 px font in
             // place of the scaled one. ReScaled repeats this check.
             if(lbHotkey.Text.Length>14 && SUtil.GetInstance().getDPI()>= 144)
-                lbHotkey.Font = new System.Drawing.Font ("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                lbHotkey.Font = new System.Drawing.Font ("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
         }
 
         /// <summary>
@@ -450,12 +450,12 @@ namespace HKeyUI
             }
 
             
-            this.lbFD.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.btnModify.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.btnDelete.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbVkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lbFkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbFD.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, 0);
+            this.lbHotkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            this.btnModify.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            this.btnDelete.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            this.lbVkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            this.lbFkey.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
 
             // Sized from the background image's own dimensions, whereas the constructor sizes it
             // to lbFkey.
@@ -470,7 +470,7 @@ namespace HKeyUI
 
             // Checked last so the fixed 15 px font overrides the one set above.
             if (lbHotkey.Text.Length > 14 && SUtil.GetInstance().getDPI()>= 144)
-                lbHotkey.Font = new System.Drawing.Font ("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                lbHotkey.Font = new System.Drawing.Font ("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
         }
     }
 }

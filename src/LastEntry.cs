@@ -24,7 +24,7 @@ namespace HKeyUI
                 this.Size = SUtil.GetInstance().GetDPISize(this.Size.Width, this.Size.Height);
                 this.lbDrop.Size = SUtil.GetInstance().GetDPISize(this.lbDrop.Size.Width, this.lbDrop.Size.Height);
                 this.lbDrop.Location = SUtil.GetInstance().GetDPIPoint(this.lbDrop.Location.X, this.lbDrop.Location.Y);
-                this.lbDrop.Font = new System.Drawing.Font("Segoe UI", (float)SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                this.lbDrop.Font = new System.Drawing.Font("Segoe UI", SUtil.GetInstance().TransDPI(12), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
             }
         }
 
@@ -41,7 +41,7 @@ namespace HKeyUI
             int iFontSize = 12;
             if (bScaled == true)
                 iFontSize = SUtil.GetInstance().TransDPI(iFontSize);
-            this.lbDrop.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lbDrop.Font = new System.Drawing.Font("Segoe UI", iFontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
         }
 
         private void LastEntry_DragEnter(object sender, DragEventArgs e)

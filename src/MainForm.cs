@@ -431,7 +431,7 @@ namespace HKeyUI
                     rkCU.SetValue("Description", hkItem.sDes);
                     rkCU.SetValue("FKey", hkItem.sFKey);
                     rkCU.SetValue("VKey", hkItem.sVKey);
-                    rkCU.SetValue("HotkeyID", (Convert.ToString(hkItem.iHotkeyID)));
+                    rkCU.SetValue("HotkeyID", Convert.ToString(hkItem.iHotkeyID));
                     rkCU.SetValue("Argv", hkItem.sArgv);
                     rkCU.Close();
                 }

@@ -330,7 +330,7 @@ namespace HKeyUI
 			int iLength = sOriginal.Length;
 			// The dRatio parameter hides the field of the same name; e.g. length 50 at 0.5 keeps
 			// 21 characters plus "...".
-			int real_len = (int)((double)iLength * dRatio);
+			int real_len = (int)(iLength * dRatio);
 			real_len = real_len - 3 - 1;
 			sResult = sOriginal.Substring(0, real_len);
 			sResult = sResult + "...";
