@@ -347,8 +347,6 @@ namespace HKeyUI
         public void SetFileDescription(string sFD)
         {
             lbFD.Text = sFD;
-            int iWidth = lbFD.Width;
-            int iERoginX = btnModify.Location.X;
         }
 
         public string GetVKey() { return lbVkey.Text; }

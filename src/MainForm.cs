@@ -184,8 +184,7 @@ namespace HKeyUI
             // AddDefault must run before UpdateCombination, which reads CbDefault.Height.
             AddDefault();
             hkInfo.LoadHotkeyConfig();
-            System.Collections.ArrayList hkArray = hkInfo.GetHotkeyArray();
-            HotkeyItem[] hotkeys = (HotkeyItem[])hkArray.ToArray(typeof(HotkeyItem));
+            HotkeyItem[] hotkeys = (HotkeyItem[])hkInfo.GetHotkeyArray().ToArray(typeof(HotkeyItem));
             // Each stored hotkey is registered under this window's handle so its WM_HOTKEY reaches
             // WndProc. Its entry is appended in the same order, which keeps arItems aligned with
             // GetHotkeyArray for ScanEntries and the index-based handlers.
@@ -325,11 +324,9 @@ namespace HKeyUI
         public void AddDefault()
         {
             //add event for default handling
-            HotkeyItem hkItem = new HotkeyItem();
-                       
             // The default hotkey is always registered, rotation and flip only with camera support,
             // and the clear.fi hotkey only while bShowRevo.
-            hkItem = hkInfo.GetSettingOfDefault();
+            HotkeyItem hkItem = hkInfo.GetSettingOfDefault();
             hkInfo.HKRegisterHotkey(this.Handle, hkItem);
             CbDefault = new CbEntry();
             CbDefault.SetDefault();
@@ -345,7 +342,6 @@ namespace HKeyUI
             if (bShowCamera)
             {
                 //add event for rotate handling
-                hkItem = new HotkeyItem();
                 hkItem = hkInfo.GetSettingOfRotation();
                 hkInfo.HKRegisterHotkey(this.Handle, hkItem);
                 CbRotation.SetFileDescription(hkItem.sDes);
@@ -359,7 +355,6 @@ namespace HKeyUI
                 CbRotation.Location = new System.Drawing.Point(-iBorder, CbDefault.Height - 2 * iBorder);
                 pnelDefault.Controls.Add(CbRotation);
                 //add event for flip handling
-                hkItem = new HotkeyItem();
                 hkItem = hkInfo.GetSettingOfFlip();
                 hkInfo.HKRegisterHotkey(this.Handle, hkItem);
                 CbFlip.SetFileDescription(hkItem.sDes);
@@ -395,8 +390,6 @@ namespace HKeyUI
                 hkItem = new HotkeyItem();
                 this.cbRevo.SetRevoState();
                 hkItem.sDes = clearFiName;
-                hkItem.sFKey = "";
-                hkItem.sVKey = "";
                 // The clear.fi hotkey is always Ctrl+F12 with ID 212, not read from the settings,
                 // and its modify button is hidden.
                 hkItem.sFKey = "F12";
@@ -462,9 +455,6 @@ namespace HKeyUI
             // this.cbRC.
             cbRC = new CbEntry();
             hkItem.sDes = GlobalVar.GetInstance().GetString("RemoteEntry");
-            hkItem.sFKey = "";
-            hkItem.sVKey = "";
-            hkItem.sPath = "";
             hkItem.sPath = SetRemoteControlPath();
              
             // The remote control row goes below the clear.fi row when that is shown, otherwise
@@ -498,8 +488,7 @@ namespace HKeyUI
             // Above four rows the form is 5 px wider (508 against 503 at 96 DPI) and pnHK keeps
             // its computed height so the panel scrolls. At four or fewer, pnHK gets a fixed size.
             // With iBorder 1 the scroll panel is 302-5 = 297 px high.
-            Size sCbDefault = pnelDefault.Size;
-            int iHeight = sCbDefault.Height + pnelEntries.Size.Height + 5;
+            int iHeight = pnelDefault.Size.Height + pnelEntries.Size.Height + 5;
             pnHK.Size = new System.Drawing.Size(SUtil.GetInstance().TransDPI(470), iHeight);
             int offsetX = (this.Width - this.ClientSize.Width) / 2;
             int offsetY = (this.Height - this.ClientSize.Height - 2*offsetX);
@@ -940,9 +929,8 @@ namespace HKeyUI
                 if (sVKeygui == hkItem.sVKey &&
                     sFKeygui == hkItem.sFKey)
                 {
-                    CbEntry sCbItem = cbItems[i];
-                    sCbItem.SetFilePath(hkItem.sPath);
-                    sCbItem.SetFileDescription(hkItem.sPath == null ? "" : hkItem.sPath);
+                    cbItems[i].SetFilePath(hkItem.sPath);
+                    cbItems[i].SetFileDescription(hkItem.sPath == null ? "" : hkItem.sPath);
                 }
             }
         }
@@ -1189,8 +1177,7 @@ namespace HKeyUI
             {
                 if (hkItems[i].sPath.IndexOf(":)") != -1)
                 {
-                    string x = hkItems[i].sPath;//ODD path
-                    if (arODDs.IndexOf(x) == -1)
+                    if (arODDs.IndexOf(hkItems[i].sPath) == -1)//ODD path
                         cbItems[i].SetInvalid();//ODD grey
                     else
                     {

@@ -267,9 +267,7 @@ namespace HKeyUI
 			{
 				return input;
 			}
-			double iIn = input;
-			double iResult = iIn * dRatio;
-			return (int)iResult;
+			return (int)(input * dRatio);
 		}
 
 		public Size GetDPISize(int x, int y)
@@ -296,9 +294,7 @@ namespace HKeyUI
 		/// </summary>
 		public int GetReverseDPI(int input)
 		{
-			double iIn = input;
-			double iResult = iIn / dRatio;
-			return (int)iResult;
+			return (int)(input / dRatio);
 		}
 
 		public Size GetReversedSize(int x, int y)
@@ -326,13 +322,12 @@ namespace HKeyUI
 
 		public String GetShortByRatio(double dRatio, String sOriginal)
 		{
-			String sResult = sOriginal;
 			int iLength = sOriginal.Length;
 			// The dRatio parameter hides the field of the same name; e.g. length 50 at 0.5 keeps
 			// 21 characters plus "...".
 			int real_len = (int)(iLength * dRatio);
 			real_len = real_len - 3 - 1;
-			sResult = sOriginal.Substring(0, real_len);
+			String sResult = sOriginal.Substring(0, real_len);
 			sResult = sResult + "...";
 			return sResult;
 		}
