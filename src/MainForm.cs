@@ -1455,8 +1455,8 @@ namespace HKeyUI
                 this.pnelEntries.Location = new System.Drawing.Point(0, CbDefault.Height * iExtraEntryCount);
             }
             this.pnelEntries.Size = new System.Drawing.Size(this.lEntry.Width , this.lEntry.Height * (arItems.Count + 1));
-            int iHeightB = pnelDefault.Size.Height + pnelEntries.Size.Height + 5;
-            this.pnHK.Size = new System.Drawing.Size(SUtil.GetInstance().TransDPI(470), iHeightB);
+            int iHeight = pnelDefault.Size.Height + pnelEntries.Size.Height + 5;
+            this.pnHK.Size = new System.Drawing.Size(SUtil.GetInstance().TransDPI(470), iHeight);
             //ReAdjust the Form
             UpdateCombination();
             // The scroll panel is put 5 px below lbTop, whose height may have changed with the
