@@ -9,11 +9,14 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 dll="$PWD/tests/HKeyUI.Tests/bin/Debug/net48/HKeyUI.Tests.dll"
 passed=0
 failed=0
-# Each [Fact] method, or the test names given as arguments.
+# Each [Fact] method, or the test names given as arguments. The tests run in the runner's own
+# AppDomain (-appdomains denied): when Mono unloads a domain of their own, it may abort the timer
+# thread mid-sort, and the runner then ends with an error after the test has passed.
 for name in ${*:-$(grep -h -A1 '\[Fact\]' tests/HKeyUI.Tests/*.cs | grep -oP 'void \K\w+')}; do
     home=$(mktemp -d)
     if HOME="$home" PROGRAMDATA="$home" MONO_REGISTRY_PATH="$home/machine" MONO_IOMAP=all \
-        timeout 120 mono "$runner" "$dll" -noshadow -nocolor -method "*.$name" > "$home/log" 2>&1 &&
+        timeout 120 mono "$runner" "$dll" -noshadow -nocolor -appdomains denied -method "*.$name" \
+        > "$home/log" 2>&1 &&
         grep -q "Total: 1, Errors: 0, Failed: 0, Skipped: 0" "$home/log"; then
         passed=$((passed + 1))
         echo "PASS $name"
